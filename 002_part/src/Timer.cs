@@ -1,0 +1,48 @@
+using UnityEngine;
+using Tapjoy;
+
+public class Timer : MonoBehaviour
+{
+    private float GameStartTime;
+    private float minutes;
+    private float seconds;
+    private float fraction;
+
+    public GameObject timerLabel;
+
+    public Timer()
+    {
+
+    }
+
+    private void Start()
+    {
+
+    }
+
+    private void Update()
+    {
+        // Time only advances while the game is unpaused and the race is running. Otherwise the
+        // label keeps its last value.
+        if (!Constants.isGamePause && Constants.raceStatus)
+        {
+            CountDown();
+        }
+    }
+
+    private void CountDown()
+    {
+        GameStartTime = Time.timeSinceLevelLoad - Constants.startTime;
+
+        minutes = Mathf.Floor(GameStartTime / 60);
+        seconds = GameStartTime % 60;
+        // For 75.25 s elapsed: minutes 1, seconds 15.25 and fraction 25, shown as "01:15:25".
+        fraction = (GameStartTime * 100) % 100;
+
+        Constants.currentTime = GameStartTime;
+
+        string timerText = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
+
+        timerLabel.GetComponent<UILabel>().text = timerText;
+    }
+}
