@@ -100,11 +100,12 @@ public class InputControls : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs after every Update, so a release on either half recentres steering in the same frame.
+	/// Runs after every Update, so on a touch screen a release on either half recentres steering in
+	/// the same frame; the keyboard's axis is left as Update read it.
 	/// </summary>
 	void LateUpdate()
 	{
-		if(rightPress == false && leftPress == false)
+		if(isMobile && rightPress == false && leftPress == false)
 		{
 			// At 200 per second the step exceeds the full range of 1 in any frame slower than 200
 			// fps, so steering snaps to centre almost at once.
