@@ -27,6 +27,13 @@ public class RaceManager : MonoBehaviour {
 		wayPointsArray = GameObject.Find("check").GetComponentsInChildren<Transform>();
 		currentPositionLabel = GameObject.FindGameObjectWithTag("PositionLabel").gameObject.GetComponent<UILabel>();
 		currentLapLabel = GameObject.FindGameObjectWithTag("LapLabel").gameObject.GetComponent<UILabel>();
+		// A new race starts from a clean state, whatever the last race left, and shows the map.
+		Constants.raceStatus = false;
+		Constants.isGameComplete = false;
+		Constants.unlockLevelStatus = false;
+		Constants.positionList = "";
+		Constants.playerResult.Clear();
+		Constants.showMap = true;
 	}
 	
 	// Update is called once per frame
@@ -114,19 +121,19 @@ public class RaceManager : MonoBehaviour {
         if (!Constants.playerResult.Contains("Jhon"))
         {
             Constants.currentTime += 2.0f;
-            Constants.positionList = Constants.positionList + "Jhon        :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+            Constants.positionList = Constants.positionList + "Jhon        :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
             Constants.playerResult.Add("Jhon");
         }
         if (!Constants.playerResult.Contains("Morkel"))
         {
             Constants.currentTime += 2.0f;
-            Constants.positionList = Constants.positionList + "Morkel    :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+            Constants.positionList = Constants.positionList + "Morkel    :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
             Constants.playerResult.Add("Morkel");
         }
         if (!Constants.playerResult.Contains("David"))
         {
             Constants.currentTime += 2.0f;
-            Constants.positionList = Constants.positionList + "David      :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+            Constants.positionList = Constants.positionList + "David      :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
             Constants.playerResult.Add("David");
         }
       

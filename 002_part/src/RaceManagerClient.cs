@@ -39,25 +39,25 @@ public class RaceManagerClient : MonoBehaviour {
                 // GenerateScores so its Contains checks skip rivals that already finished.
                 if (this.gameObject.name.Contains("02") && (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted == false)
                 {
-                    Constants.positionList = Constants.positionList + "David      :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+                    Constants.positionList = Constants.positionList + "David      :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
                     Constants.playerResult.Add("David");
                     (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted = true;
                 }
                 else if (this.gameObject.name.Contains("03") && (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted == false)
                 {
-                    Constants.positionList = Constants.positionList + "Morkel    :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+                    Constants.positionList = Constants.positionList + "Morkel    :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
                     Constants.playerResult.Add("Morkel");
                     (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted = true;
                 }
                 else if (this.gameObject.name.Contains("04") && (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted == false)
                 {
-                    Constants.positionList = Constants.positionList + "Jhon        :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+                    Constants.positionList = Constants.positionList + "Jhon        :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
                     Constants.playerResult.Add("Jhon");
                     (this.gameObject.GetComponent("AIDriverMotor") as AIDriverMotor).RaceCompleted = true;
                 }
                 else if (this.gameObject.name.Contains("Player"))
                 {
-                    Constants.positionList = Constants.positionList + "You         :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), (Constants.currentTime % 60), (Constants.currentTime * 100) % 100) + "\n";
+                    Constants.positionList = Constants.positionList + "You         :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
                     // The player is stored under its object name, not "You", and only the entry
                     // count matters to RaceManager.
                     Constants.playerResult.Add(gameObject.name.ToString());

@@ -35,9 +35,9 @@ public class Timer : MonoBehaviour
         GameStartTime = Time.timeSinceLevelLoad - Constants.startTime;
 
         minutes = Mathf.Floor(GameStartTime / 60);
-        seconds = GameStartTime % 60;
-        // For 75.25 s elapsed: minutes 1, seconds 15.25 and fraction 25, shown as "01:15:25".
-        fraction = (GameStartTime * 100) % 100;
+        seconds = Mathf.Floor(GameStartTime % 60);
+        // For 75.25 s elapsed: minutes 1, seconds 15 and fraction 25, shown as "01:15:25".
+        fraction = Mathf.Floor((GameStartTime * 100) % 100);
 
         Constants.currentTime = GameStartTime;
 
