@@ -73,6 +73,14 @@ public static class Scenes
         map.mapTexture = new Texture { name = "map", width = 256, height = 256 };
         map.pointerTextures = cars.Select(c => new Texture { name = c.name + " pointer", width = 15, height = 15 }).ToArray();
         map.Cars = cars.Select(c => c.transform).ToArray();
+        var views = new[] { new Vector3(0, 3, -6), new Vector3(0, 1.5f, 1) }.Select((at, i) =>
+        {
+            var view = Child(cars[0], "View" + i);
+            view.transform.position = at;
+            return view.transform;
+        });
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<CameraController>().views = views.ToArray();
+        new GameObject("AdsManager") { tag = "AdsManager" }.AddComponent<AdsManager>();
         Waypoints(4, true);
         if (level == 1)
             Menu<SubMenuListener>("Info", "CloseButton");
