@@ -84,6 +84,7 @@ public class CreateColliders : SplinePath {
 				newWayPoint.name = m_waypointPreName + localIndex.ToString();
 				
 				newWayPoint.transform.parent = parent;
+				CopyParameters(ref newWayPoint, localIndex);
 				
 			}		
 		}
