@@ -101,6 +101,13 @@ public class MenuTests : SceneTest
         Assert.Null(Tagged("LevelCompleteMenu"));
         Frames(1);
         Assert.Equal(1, Engine.loadedLevel);
+
+        // Winning an earlier level again unlocks nothing more.
+        StartRace();
+        Race("PlayerCar");
+        Frames(12);
+        Click("NextButton");
+        Assert.Equal((4, 2), (PlayerPrefs.GetInt("UnlockedLevels", 0), PlayerPrefs.GetInt("CurrentLevel", 0)));
     }
 
     [Fact]

@@ -146,8 +146,9 @@ public class SubMenuListener : MonoBehaviour
 
         Resources.UnloadUnusedAssets();
 
-        // UnlockedLevels grows on every Next press, even when replaying an already unlocked level.
-        PlayerPrefs.SetInt("UnlockedLevels", PlayerPrefs.GetInt("UnlockedLevels", 0) + 1);
+        // UnlockedLevels grows only when the level just won was the newest one open, not on a replay.
+        if (PlayerPrefs.GetInt("CurrentLevel", 0) > PlayerPrefs.GetInt("UnlockedLevels", 0))
+            PlayerPrefs.SetInt("UnlockedLevels", PlayerPrefs.GetInt("UnlockedLevels", 0) + 1);
         PlayerPrefs.SetInt("CurrentLevel", PlayerPrefs.GetInt("CurrentLevel", 0) + 1);
 
         // Levels cycle from 1 to 4: after level 4 the counter becomes 5 and wraps to 1.
