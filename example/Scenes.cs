@@ -23,7 +23,7 @@ public static class Scenes
         Engine.AddAsset("Menu/RaceCompleteMenu", results);
         var waypoint = new GameObject("Waypoint");
         waypoint.AddComponent<AIWaypoint>();
-        Engine.AddAsset("Assets/AIDriverToolkit/Prefabs/Waypoint.prefab", waypoint);
+        Engine.AddAsset("Waypoint", waypoint);
     }
 
     static void Build(int level)

@@ -66,7 +66,8 @@ public class CreateColliders : SplinePath {
 	{
 		int localIndex = 0;
 		
-		GameObject watpointTemplate= Resources.LoadAssetAtPath("Assets/AIDriverToolkit/Prefabs/Waypoint.prefab", typeof(GameObject)) as GameObject;
+		// The Waypoint prefab lies in a Resources folder, so a built player loads it as the editor does.
+		GameObject watpointTemplate= Resources.Load("Waypoint") as GameObject;
 		
 		status += "new Waypoints created   ";
 		
