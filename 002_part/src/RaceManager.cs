@@ -85,11 +85,11 @@ public class RaceManager : MonoBehaviour {
 			{
 				rank = rank + 1;
 			}
-			else if(cars[0].currentWayPoint == cars[i].currentWayPoint && (cars[0].currentLap == cars[i].currentLap) && wayPointsArray.Length - 1 > cars[0].currentWayPoint)
+			else if(cars[0].currentWayPoint == cars[i].currentWayPoint && (cars[0].currentLap == cars[i].currentLap))
 			{
-				// On the same waypoint and lap, whoever is nearer the next waypoint is ahead. The
-				// Length check above keeps the +1 index in range.
-				if(Vector3.Distance(target[0].transform.position, wayPointsArray[cars[0].currentWayPoint + 1].position) < Vector3.Distance(target[i].transform.position, wayPointsArray[cars[0].currentWayPoint + 1].position ))
+				// On the same waypoint and lap, whoever is nearer the next waypoint is ahead. After the
+				// last waypoint the next is waypoint 1 again.
+				if(Vector3.Distance(target[0].transform.position, wayPointsArray[cars[0].currentWayPoint % (wayPointsArray.Length - 1) + 1].position) < Vector3.Distance(target[i].transform.position, wayPointsArray[cars[0].currentWayPoint % (wayPointsArray.Length - 1) + 1].position ))
 				{
 					rank = rank + 1;				
 				}
