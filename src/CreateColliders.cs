@@ -67,7 +67,7 @@ public class CreateColliders : SplinePath {
 		int localIndex = 0;
 		
 		// The Waypoint prefab lies in a Resources folder, so a built player loads it as the editor does.
-		GameObject watpointTemplate= Resources.Load("Waypoint") as GameObject;
+		GameObject waypointTemplate= Resources.Load("Waypoint") as GameObject;
 		
 		status += "new Waypoints created   ";
 		
@@ -78,7 +78,7 @@ public class CreateColliders : SplinePath {
 			// With loop on, the last sequence point gets no copy.
 			if (localIndex< sequence.Count || !this.loop)
 			{
-				GameObject newWayPoint = Instantiate (watpointTemplate) as GameObject;
+				GameObject newWayPoint = Instantiate (waypointTemplate) as GameObject;
 				
 				newWayPoint.transform.position = controlVector;
 				// Numbering starts at 1, e.g. Collider1, the same scheme FillPath searches for.
