@@ -3,7 +3,7 @@ using Tapjoy;
 
 public class Timer : MonoBehaviour
 {
-    private float GameStartTime;
+    private float elapsedTime;
     private float minutes;
     private float seconds;
     private float fraction;
@@ -32,14 +32,14 @@ public class Timer : MonoBehaviour
 
     private void CountDown()
     {
-        GameStartTime = Time.timeSinceLevelLoad - Constants.startTime;
+        elapsedTime = Time.timeSinceLevelLoad - Constants.startTime;
 
-        minutes = Mathf.Floor(GameStartTime / 60);
-        seconds = Mathf.Floor(GameStartTime % 60);
+        minutes = Mathf.Floor(elapsedTime / 60);
+        seconds = Mathf.Floor(elapsedTime % 60);
         // For 75.25 s elapsed: minutes 1, seconds 15 and fraction 25, shown as "01:15:25".
-        fraction = Mathf.Floor((GameStartTime * 100) % 100);
+        fraction = Mathf.Floor((elapsedTime * 100) % 100);
 
-        Constants.currentTime = GameStartTime;
+        Constants.currentTime = elapsedTime;
 
         string timerText = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
 
