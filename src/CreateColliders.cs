@@ -94,7 +94,6 @@ public class CreateColliders : SplinePath {
 	void  CopyParameters (ref GameObject waypoint ,int  newIndex)
 	{
 		
-		float relativeIndex = newIndex / (steps + 1);
 		int originalIndex;
 		
 		// Each original point covers steps+1 new indices. With steps 3, indices 1 to 4 map to
