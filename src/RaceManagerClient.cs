@@ -60,7 +60,7 @@ public class RaceManagerClient : MonoBehaviour {
                     Constants.positionList = Constants.positionList + "You         :   " + string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(Constants.currentTime / 60), Mathf.Floor(Constants.currentTime % 60), Mathf.Floor((Constants.currentTime * 100) % 100)) + "\n";
                     // The player is stored under its object name, not "You", and only the entry
                     // count matters to RaceManager.
-                    Constants.playerResult.Add(gameObject.name.ToString());
+                    Constants.playerResult.Add(gameObject.name);
                 }
                    
 			}
