@@ -8,11 +8,6 @@ using System.Linq;
 /// </summary>
 public class SubMenuListener : MonoBehaviour
 {
-    public SubMenuListener()
-    {
-
-    }
-
     private void Start()
     {
         // If the level is not unlocked, the Next button is hidden so the player cannot move on.

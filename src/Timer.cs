@@ -10,11 +10,6 @@ public class Timer : MonoBehaviour
 
     public GameObject timerLabel;
 
-    public Timer()
-    {
-
-    }
-
     private void Start()
     {
 
