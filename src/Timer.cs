@@ -21,11 +21,11 @@ public class Timer : MonoBehaviour
         // label keeps its last value.
         if (!Constants.isGamePause && Constants.raceStatus)
         {
-            CountDown();
+            CountUp();
         }
     }
 
-    private void CountDown()
+    private void CountUp()
     {
         elapsedTime = Time.timeSinceLevelLoad - Constants.startTime;
 
